@@ -640,9 +640,8 @@ public class GameManager : MonoBehaviour
                 for(int i = 0; i < goodCollectiblesLv1_Names.Length; i++)
                 {
                     // Names are matched by prefix, so an instance named like its prefab plus a
-                    // suffix (such as "(Clone)") still matches. Substring throws if goName is
-                    // shorter than the stored name.
-                    if(goodCollectiblesLv1_Names[i] == goName.Substring(0,goodCollectiblesLv1_Names[i].Length))
+                    // suffix (such as "(Clone)") still matches.
+                    if(goName.StartsWith(goodCollectiblesLv1_Names[i], StringComparison.Ordinal))
                     {
                         GoodCollectibleAdd(1,i);
                         break;
@@ -652,7 +651,7 @@ public class GameManager : MonoBehaviour
             case 2:
                 for(int i = 0; i < goodCollectiblesLv2_Names.Length; i++)
                 {
-                    if(goodCollectiblesLv2_Names[i] == goName.Substring(0,goodCollectiblesLv2_Names[i].Length))
+                    if(goName.StartsWith(goodCollectiblesLv2_Names[i], StringComparison.Ordinal))
                     {
                         GoodCollectibleAdd(2,i);
                         break;
@@ -662,7 +661,7 @@ public class GameManager : MonoBehaviour
             case 3:
                 for(int i = 0; i < goodCollectiblesLv3_Names.Length; i++)
                 {
-                    if(goodCollectiblesLv3_Names[i] == goName.Substring(0,goodCollectiblesLv3_Names[i].Length))
+                    if(goName.StartsWith(goodCollectiblesLv3_Names[i], StringComparison.Ordinal))
                     {
                         GoodCollectibleAdd(3,i);
                         break;
@@ -672,7 +671,7 @@ public class GameManager : MonoBehaviour
             case 4:
                 for(int i = 0; i < goodCollectiblesLv4_Names.Length; i++)
                 {
-                    if(goodCollectiblesLv4_Names[i] == goName.Substring(0,goodCollectiblesLv4_Names[i].Length))
+                    if(goName.StartsWith(goodCollectiblesLv4_Names[i], StringComparison.Ordinal))
                     {
                         GoodCollectibleAdd(4,i);
                         break;
@@ -686,7 +685,7 @@ public class GameManager : MonoBehaviour
         {
             for(int i = 0; i < goodCollectiblesProto_Names.Length; i++)
             {
-                if(goodCollectiblesProto_Names[i] == goName.Substring(0,goodCollectiblesProto_Names[i].Length))
+                if(goName.StartsWith(goodCollectiblesProto_Names[i], StringComparison.Ordinal))
                 {
                     GoodCollectibleAdd(5,i);
                     break;
@@ -1093,8 +1092,7 @@ public class GameManager : MonoBehaviour
         switch(SceneManager.GetActiveScene().buildIndex)
         {
             case 1:
-                // The loop stops one short of the array length, so the last slot is never checked.
-                for(int i = 0; i < goodCollectiblesLv1_Names.Length-1; i++)
+                for(int i = 0; i < goodCollectiblesLv1_Names.Length; i++)
                 {
                     if(goodCollectiblesLv1_Names[i].Length > 0)
                     if(goodCollectiblesLv1_Names[i] == goName)
@@ -1104,7 +1102,7 @@ public class GameManager : MonoBehaviour
                 }
             break;
             case 2:
-                for(int i = 0; i < goodCollectiblesLv2_Names.Length-1; i++)
+                for(int i = 0; i < goodCollectiblesLv2_Names.Length; i++)
                 {
                     if(goodCollectiblesLv2_Names[i].Length > 0)
                     if(goodCollectiblesLv2_Names[i] == goName)
@@ -1114,7 +1112,7 @@ public class GameManager : MonoBehaviour
                 }
             break;
             case 3:
-                for(int i = 0; i < goodCollectiblesLv3_Names.Length-1; i++)
+                for(int i = 0; i < goodCollectiblesLv3_Names.Length; i++)
                 {
                     if(goodCollectiblesLv3_Names[i].Length > 0)
                     if(goodCollectiblesLv3_Names[i] == goName)
@@ -1124,7 +1122,7 @@ public class GameManager : MonoBehaviour
                 }
             break;
             case 4:
-                for(int i = 0; i < goodCollectiblesLv4_Names.Length-1; i++)
+                for(int i = 0; i < goodCollectiblesLv4_Names.Length; i++)
                 {
                     if(goodCollectiblesLv4_Names[i].Length > 0)
                     if(goodCollectiblesLv4_Names[i] == goName)
@@ -1137,7 +1135,7 @@ public class GameManager : MonoBehaviour
 
         if(SceneManager.GetActiveScene().name == "Core-Gameplay-Proto")
         {
-            for(int i = 0; i < goodCollectiblesProto_Names.Length - 1; i++)
+            for(int i = 0; i < goodCollectiblesProto_Names.Length; i++)
             {
                 if(goodCollectiblesProto_Names[i].Length > 0)
                 if(goodCollectiblesProto_Names[i] == goName)
