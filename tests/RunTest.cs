@@ -30,8 +30,11 @@ public abstract class RunTest
         return GameObject.FindGameObjectWithTag(tag).GetComponent<T>();
     }
 
+    // The clip that plays, looping, as the scene's music
     protected string Music()
     {
-        return game.GetComponent<AudioSource>().clip.name;
+        AudioSource source = game.GetComponent<AudioSource>();
+        Assert.True(source.isPlaying && source.loop);
+        return source.clip.name;
     }
 }
