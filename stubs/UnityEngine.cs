@@ -174,12 +174,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
