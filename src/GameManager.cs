@@ -730,7 +730,19 @@ public class GameManager : MonoBehaviour
         UIIngredientsCollect[4] = GameObject.Find("Slot5BG").GetComponent<Image>();
         UIIngredientsCollect[5] = GameObject.Find("Slot6BG").GetComponent<Image>();
 
+        // The slots are set up again, but a reload of the same level keeps the ingredients already
+        // collected and shows them on the new slots.
+        int[] kept = IngredientsCollected;
         SetUpGoodCollectibles();
+        for(int i = 0; i < kept.Length; i++)
+        {
+            if(kept[i] >= 2)
+            {
+                IngredientsCollected[i] = kept[i];
+                UIIngredientsNeeded[i].color = new Color(1f,1f,1f,1f);
+                UIIngredientsCollect[i].color = new Color(0,1,0,0.4f);
+            }
+        }
     }
 
     /// <summary>
@@ -1010,11 +1022,14 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // Only Level4 turns on gravity inversion. Nothing shown here turns it off again when
-        // another scene loads.
+        // Only Level4 turns on gravity inversion. Any other scene turns it off again.
         if(SceneManager.GetActiveScene().name == "Level4")
         {
             gravInversionActive = true;
+        }
+        else
+        {
+            gravInversionActive = false;
         }
 
         currentBG = 0;

@@ -31,6 +31,9 @@ public class SceneFlowTests : RunTest
         Assert.Equal(0, game.Score);
         Assert.False(game.gameOver || game.isPaused || game.levelComplete);
         Assert.True(game.HasThisBeenCollected("Bread"));
+        // and the first pickup on the new slots keeps them too
+        game.GoodIngredientCollected("Tomato(Clone)");
+        Assert.True(game.HasThisBeenCollected("Bread") && game.HasThisBeenCollected("Tomato"));
         game.AddScore(5);
         Assert.Equal("Score: 5", Hud<Text>("ScoreText").text);
         Assert.Equal("Tutorial", Music());
@@ -40,6 +43,10 @@ public class SceneFlowTests : RunTest
         Assert.Equal(new[] { 1, 1, 1, 1, 0, 0 }, game.IngredientsCollected);
         Assert.True(game.gravInversionActive);
         Assert.Equal("Level4", Music());
+
+        // Any other scene turns gravity inversion off again
+        Load("Tutorial");
+        Assert.False(game.gravInversionActive);
     }
 
     [Fact]
