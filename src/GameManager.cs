@@ -783,9 +783,9 @@ public class GameManager : MonoBehaviour
                 // fridge is used only once.
                 if(IngredInFridge)
                 {
-                    int randomPower = UnityEngine.Random.Range(0,goodCollectiblesLv1_Set.Length);
-                    IngredientsCollected[randomPower] = 2;
-                    GoodCollectibleAdd(1, randomPower);
+                    int randomSlot = UnityEngine.Random.Range(0,goodCollectiblesLv1_Set.Length);
+                    IngredientsCollected[randomSlot] = 2;
+                    GoodCollectibleAdd(1, randomSlot);
                     SetIngredInFridge(false);
                 }
             }
@@ -806,9 +806,9 @@ public class GameManager : MonoBehaviour
                 }
                 if(IngredInFridge)
                 {
-                    int randomPower = UnityEngine.Random.Range(0,goodCollectiblesLv2_Set.Length);
-                    IngredientsCollected[randomPower] = 2;
-                    GoodCollectibleAdd(2, randomPower);
+                    int randomSlot = UnityEngine.Random.Range(0,goodCollectiblesLv2_Set.Length);
+                    IngredientsCollected[randomSlot] = 2;
+                    GoodCollectibleAdd(2, randomSlot);
                     SetIngredInFridge(false);
                 }
             }
@@ -829,9 +829,9 @@ public class GameManager : MonoBehaviour
                 }
                 if(IngredInFridge)
                 {
-                    int randomPower = UnityEngine.Random.Range(0,goodCollectiblesLv3_Set.Length);
-                    IngredientsCollected[randomPower] = 2;
-                    GoodCollectibleAdd(3, randomPower);
+                    int randomSlot = UnityEngine.Random.Range(0,goodCollectiblesLv3_Set.Length);
+                    IngredientsCollected[randomSlot] = 2;
+                    GoodCollectibleAdd(3, randomSlot);
                     SetIngredInFridge(false);
                 }
             }
@@ -852,9 +852,9 @@ public class GameManager : MonoBehaviour
                 }
                 if(IngredInFridge)
                 {
-                    int randomPower = UnityEngine.Random.Range(0,goodCollectiblesLv4_Set.Length);
-                    IngredientsCollected[randomPower] = 2;
-                    GoodCollectibleAdd(4, randomPower);
+                    int randomSlot = UnityEngine.Random.Range(0,goodCollectiblesLv4_Set.Length);
+                    IngredientsCollected[randomSlot] = 2;
+                    GoodCollectibleAdd(4, randomSlot);
                     SetIngredInFridge(false);
                 }
             }
@@ -876,9 +876,9 @@ public class GameManager : MonoBehaviour
                 }
                 if(IngredInFridge)
                 {
-                    int randomPower = UnityEngine.Random.Range(0,goodCollectiblesProto_Set.Length);
-                    IngredientsCollected[randomPower] = 2;
-                    GoodCollectibleAdd(5, randomPower);
+                    int randomSlot = UnityEngine.Random.Range(0,goodCollectiblesProto_Set.Length);
+                    IngredientsCollected[randomSlot] = 2;
+                    GoodCollectibleAdd(5, randomSlot);
                     SetIngredInFridge(false);
                 }
             }
