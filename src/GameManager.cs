@@ -1089,13 +1089,13 @@ public class GameManager : MonoBehaviour
             index = 8;
         }
 
-        VerticalSlicesTransition VST = new VerticalSlicesTransition()
+        VerticalSlicesTransition transition = new VerticalSlicesTransition()
         {
             nextScene = index,
             divisions = UnityEngine.Random.Range(20, 20)
         };
 
-        TransitionKit.instance.transitionWithDelegate(VST);
+        TransitionKit.instance.transitionWithDelegate(transition);
     }
 
     /// <summary>
