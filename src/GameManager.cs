@@ -443,7 +443,7 @@ public class GameManager : MonoBehaviour
             levelComplete = LevelCompleteCheck();
 
             // Text management
-            coinsText.text = "" + Coins.ToString();
+            coinsText.text = Coins.ToString();
         }
     }
 
@@ -563,7 +563,7 @@ public class GameManager : MonoBehaviour
     public void AddCoins(int i)
     {
         Coins += i;
-        coinsText.text = "" + Coins.ToString();
+        coinsText.text = Coins.ToString();
     }
 
     /// <summary>
@@ -765,7 +765,7 @@ public class GameManager : MonoBehaviour
                 {
                     FindUIIngredientSlot(i);
 
-                    goodCollectiblesLv1_Names[i] = (goodCollectiblesLv1_Set[i]).name;
+                    goodCollectiblesLv1_Names[i] = goodCollectiblesLv1_Set[i].name;
                     UIIngredientsNeeded[i].sprite = goodCollectiblesLv1_Images[i];
                     // Only slots with a sprite count as needed. A slot without one stays at 0, and
                     // the completion check treats 0 as the end of the list.
@@ -795,7 +795,7 @@ public class GameManager : MonoBehaviour
                 {
                     FindUIIngredientSlot(i);
 
-                    goodCollectiblesLv2_Names[i] = (goodCollectiblesLv2_Set[i]).name;
+                    goodCollectiblesLv2_Names[i] = goodCollectiblesLv2_Set[i].name;
                     UIIngredientsNeeded[i].sprite = goodCollectiblesLv2_Images[i];
                     if(goodCollectiblesLv2_Images[i]!=null)
                     {
@@ -818,7 +818,7 @@ public class GameManager : MonoBehaviour
                 {
                     FindUIIngredientSlot(i);
 
-                    goodCollectiblesLv3_Names[i] = (goodCollectiblesLv3_Set[i]).name;
+                    goodCollectiblesLv3_Names[i] = goodCollectiblesLv3_Set[i].name;
                     UIIngredientsNeeded[i].sprite = goodCollectiblesLv3_Images[i];
                     if(goodCollectiblesLv3_Images[i]!=null)
                     {
@@ -841,7 +841,7 @@ public class GameManager : MonoBehaviour
                 {
                     FindUIIngredientSlot(i);
 
-                    goodCollectiblesLv4_Names[i] = (goodCollectiblesLv4_Set[i]).name;
+                    goodCollectiblesLv4_Names[i] = goodCollectiblesLv4_Set[i].name;
                     UIIngredientsNeeded[i].sprite = goodCollectiblesLv4_Images[i];
                     if(goodCollectiblesLv4_Images[i]!=null)
                     {
@@ -865,7 +865,7 @@ public class GameManager : MonoBehaviour
                 {
                     FindUIIngredientSlot(i);
 
-                    goodCollectiblesProto_Names[i] = (goodCollectiblesProto_Set[i]).name;
+                    goodCollectiblesProto_Names[i] = goodCollectiblesProto_Set[i].name;
                     UIIngredientsNeeded[i].sprite = goodCollectiblesProto_Images[i];
                     if(goodCollectiblesProto_Images[i]!=null)
                     {
