@@ -968,24 +968,24 @@ public class GameManager : MonoBehaviour
     /// </summary>
     bool LevelCompleteCheck()
     {
-        bool b = false;
+        bool complete = false;
         foreach(int x in IngredientsCollected)
         {
             if(x <= 0)
             {
-                return b;
+                return complete;
             }
             else if(x == 1)
             {
-                b = false;
-                return b;
+                complete = false;
+                return complete;
             }
             else if(x >= 2)
             {
-                b = true;
+                complete = true;
             }
         }
-        return b;
+        return complete;
     }
 
     void ShowFinishedLevelScreen(bool v)
